@@ -21,19 +21,6 @@ namespace crosshair_z.MVVM.View
         internal System.Windows.Controls.Frame SelectedColour;
         internal System.Windows.Controls.Grid DrawGrid;
 
-        public CustomizeView()
-        {
-            // Must run first: gridInitializer reads DrawGrid.Children and paintBackground needs
-            // colouringRectangles filled.
-            InitializeComponent();
-
-            gridInitializer();
-
-            paintBackground();
-
-            DrawGrid.Background = new SolidColorBrush(Colors.Transparent);
-        }
-
         private void InitializeComponent()
         {
             StackPanel root = new StackPanel { Orientation = Orientation.Vertical, Margin = new Thickness(10) };
@@ -221,7 +208,7 @@ namespace crosshair_z.MVVM.View
             }
         }
 
-        private void ClearCanvas(object sender, RoutedEventArgs e)
+        private void ClearCanvasLayout(object sender, RoutedEventArgs e)
         {
             for (int i = 0; i < squereSize; i++)
             {
@@ -239,7 +226,7 @@ namespace crosshair_z.MVVM.View
 
             canvasLayout.emptyCanvas();
         }
-        private void ResetCanvas(object sender, RoutedEventArgs e)
+        private void ResetCanvasLayout(object sender, RoutedEventArgs e)
         {
             paintBackground();
 
@@ -253,7 +240,7 @@ namespace crosshair_z.MVVM.View
 
             canvasLayout.emptyCanvas();
         }
-        private void SetCrosshair(object sender, RoutedEventArgs e)
+        private void SetCrosshairCanvasLayout(object sender, RoutedEventArgs e)
         {
             // Emptied first so cells erased since the last Set drop out of the committed pattern.
             canvasLayout.emptyCanvas();
@@ -321,7 +308,7 @@ namespace crosshair_z.MVVM.View
             }
         }
 
-        private void GridButtonMouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
+        private void GridButtonMouseEnterTag(object sender, System.Windows.Input.MouseEventArgs e)
         {
             if (System.Windows.Input.Mouse.LeftButton == System.Windows.Input.MouseButtonState.Pressed)
             {
@@ -338,7 +325,7 @@ namespace crosshair_z.MVVM.View
             }
         }
 
-        private void GridButtonSelect(object sender, RoutedEventArgs e)
+        private void GridButtonSelectTag(object sender, RoutedEventArgs e)
         {
             ((System.Windows.Controls.Frame)sender).Background = selectedColour;
             ((System.Windows.Controls.Frame)sender).Tag = true;

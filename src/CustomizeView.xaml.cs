@@ -29,7 +29,15 @@ namespace crosshair_z.MVVM.View
         private Brush color = MainWindow.color;
         public CustomizeView()
         {
+            // Must run first: gridInitializer reads DrawGrid.Children and paintBackground needs
+            // colouringRectangles filled.
             InitializeComponent();
+
+            gridInitializer();
+
+            paintBackground();
+
+            DrawGrid.Background = new SolidColorBrush(Colors.Transparent);
             // Only transparent cells are candidates. Brushes.Transparent is a shared static
             // instance, so comparing references matches cells still showing their default
             // background.
