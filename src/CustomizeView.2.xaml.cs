@@ -12,7 +12,7 @@ namespace crosshair_z.MVVM.View
         canvasLaoyout canvasLayout = new canvasLaoyout(squereSize);
         System.Windows.Controls.Frame[][] colouringRectangles = new System.Windows.Controls.Frame[squereSize][];
         System.Windows.Media.SolidColorBrush selectedColour = new SolidColorBrush(Colors.White);
-        System.Windows.Media.SolidColorBrush unselectedColour = new SolidColorBrush(Colors.Black);
+        System.Windows.Media.SolidColorBrush unselectedColour = Brushes.Transparent;
 
         internal System.Windows.Controls.Button SetButton;
         internal System.Windows.Controls.Button Clear;
@@ -85,6 +85,10 @@ namespace crosshair_z.MVVM.View
 
             DrawGrid = new Grid { Width = 400, Height = 400, HorizontalAlignment = HorizontalAlignment.Left };
 
+            // Row and column 0 stay empty and take no space; the cells go to rows and columns 1 to 20.
+            DrawGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            DrawGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+
             for (int i = 0; i < squereSize; i++)
             {
                 DrawGrid.RowDefinitions.Add(new RowDefinition());
@@ -96,8 +100,8 @@ namespace crosshair_z.MVVM.View
                 for (int col = 0; col < squereSize; col++)
                 {
                     System.Windows.Controls.Frame cell = new System.Windows.Controls.Frame { Margin = new Thickness(0.5), Tag = false };
-                    Grid.SetRow(cell, row);
-                    Grid.SetColumn(cell, col);
+                    Grid.SetRow(cell, row + 1);
+                    Grid.SetColumn(cell, col + 1);
                     cell.MouseLeftButtonDown += GridButtonSelect;
                     cell.MouseEnter += GridButtonMouseEnter;
                     cell.MouseRightButtonDown += GridButtonDeselect;
@@ -183,9 +187,10 @@ namespace crosshair_z.MVVM.View
             {
                 if (element is System.Windows.Controls.Frame rectangle)
                 {
-                    // DrawGrid's cells were added row by row, so counter = row * 20 + col and this
-                    // stores the cell under [col][row]; counter 23 (grid row 1, column 3) lands in
-                    // [3][1]. Every index pair used below has the grid column first.
+                    // DrawGrid's cells were added row by row from grid row and column 1, so counter
+                    // = (row - 1) * 20 + (col - 1) and this stores the cell under [col - 1][row - 1];
+                    // counter 23 (grid row 2, column 4) lands in [3][1]. Every index pair used below
+                    // has the grid column first.
                     colouringRectangles[counter % squereSize][counter / squereSize] = rectangle;
                     counter++;
                 }
