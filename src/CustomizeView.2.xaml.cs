@@ -219,8 +219,8 @@ namespace crosshair_z.MVVM.View
             {
                 for (int j = 0; j < squereSize; j++)
                 {
-                    // Only cells committed by Set are cleared; painted but uncommitted cells keep
-                    // their colour and Tag.
+                    // Only cells committed by SetCrosshairCanvasLayout are cleared; painted but
+                    // uncommitted cells keep their colour and Tag.
                     if (canvasLayout.canvas[i, j] == 1)
                     {
                         getCanvasRectangle(i, j).Background = unselectedColour;
