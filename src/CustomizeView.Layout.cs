@@ -9,7 +9,7 @@ namespace crosshair_z.MVVM.View
     public partial class CustomizeView : UserControl
     {
         static int squereSize = 20;
-        canvasLaoyout canvasLayout = new canvasLaoyout(squereSize);
+        CanvasLayout canvasLayout = new CanvasLayout(squereSize);
         System.Windows.Controls.Frame[][] colouringRectangles = new System.Windows.Controls.Frame[squereSize][];
         System.Windows.Media.SolidColorBrush selectedColour = new SolidColorBrush(Colors.White);
         System.Windows.Media.SolidColorBrush unselectedColour = Brushes.Transparent;
@@ -114,11 +114,11 @@ namespace crosshair_z.MVVM.View
             Content = root;
         }
 
-        public class canvasLaoyout
+        public class CanvasLayout
         {
             public int[,] canvas;
 
-            public canvasLaoyout(int availableSpace)
+            public CanvasLayout(int availableSpace)
             {
                 canvas = new int[availableSpace, availableSpace];
                 for (int i = 0; i < availableSpace; i++)
