@@ -8,9 +8,9 @@ namespace crosshair_z.MVVM.View
 {
     public partial class CustomizeView : UserControl
     {
-        static int squereSize = 20;
-        CanvasLayout canvasLayout = new CanvasLayout(squereSize);
-        System.Windows.Controls.Frame[][] colouringRectangles = new System.Windows.Controls.Frame[squereSize][];
+        static int squareSize = 20;
+        CanvasLayout canvasLayout = new CanvasLayout(squareSize);
+        System.Windows.Controls.Frame[][] colouringRectangles = new System.Windows.Controls.Frame[squareSize][];
         System.Windows.Media.SolidColorBrush selectedColour = new SolidColorBrush(Colors.White);
         System.Windows.Media.SolidColorBrush unselectedColour = Brushes.Transparent;
 
@@ -89,15 +89,15 @@ namespace crosshair_z.MVVM.View
             DrawGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
             DrawGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
 
-            for (int i = 0; i < squereSize; i++)
+            for (int i = 0; i < squareSize; i++)
             {
                 DrawGrid.RowDefinitions.Add(new RowDefinition());
                 DrawGrid.ColumnDefinitions.Add(new ColumnDefinition());
             }
 
-            for (int row = 0; row < squereSize; row++)
+            for (int row = 0; row < squareSize; row++)
             {
-                for (int col = 0; col < squereSize; col++)
+                for (int col = 0; col < squareSize; col++)
                 {
                     System.Windows.Controls.Frame cell = new System.Windows.Controls.Frame { Margin = new Thickness(0.5), Tag = false };
                     Grid.SetRow(cell, row + 1);
@@ -157,14 +157,14 @@ namespace crosshair_z.MVVM.View
             }
 
             /// <summary>
-            /// Uses squereSize rather than the constructor's size, so the canvas must have been
-            /// built with squereSize.
+            /// Uses squareSize rather than the constructor's size, so the canvas must have been
+            /// built with squareSize.
             /// </summary>
             public void emptyCanvas()
             {
-                for (int i = 0; i < squereSize; i++)
+                for (int i = 0; i < squareSize; i++)
                 {
-                    for (int j = 0; j < squereSize; j++)
+                    for (int j = 0; j < squareSize; j++)
                     {
                         canvas[i, j] = 0;
                     }
@@ -174,9 +174,9 @@ namespace crosshair_z.MVVM.View
 
         private void gridInitializer()
         {
-            for (int i = 0; i < squereSize; i++)
+            for (int i = 0; i < squareSize; i++)
             {
-                colouringRectangles[i] = new System.Windows.Controls.Frame[squereSize];
+                colouringRectangles[i] = new System.Windows.Controls.Frame[squareSize];
             }
 
             int counter = 0;
@@ -191,7 +191,7 @@ namespace crosshair_z.MVVM.View
                     // = (row - 1) * 20 + (col - 1) and this stores the cell under [col - 1][row - 1];
                     // counter 23 (grid row 2, column 4) lands in [3][1]. Every index pair used below
                     // has the grid column first.
-                    colouringRectangles[counter % squereSize][counter / squereSize] = rectangle;
+                    colouringRectangles[counter % squareSize][counter / squareSize] = rectangle;
                     counter++;
                 }
             }
@@ -204,9 +204,9 @@ namespace crosshair_z.MVVM.View
 
         private void paintBackground()
         {
-            for (int i = 0; i < squereSize; i++)
+            for (int i = 0; i < squareSize; i++)
             {
-                for (int j = 0; j < squereSize; j++)
+                for (int j = 0; j < squareSize; j++)
                 {
                     getCanvasRectangle(i, j).Background = unselectedColour;
                 }
@@ -215,9 +215,9 @@ namespace crosshair_z.MVVM.View
 
         private void ClearCanvasLayout(object sender, RoutedEventArgs e)
         {
-            for (int i = 0; i < squereSize; i++)
+            for (int i = 0; i < squareSize; i++)
             {
-                for (int j = 0; j < squereSize; j++)
+                for (int j = 0; j < squareSize; j++)
                 {
                     // Only cells committed by SetCrosshairCanvasLayout are cleared; painted but
                     // uncommitted cells keep their colour and Tag.
@@ -235,9 +235,9 @@ namespace crosshair_z.MVVM.View
         {
             paintBackground();
 
-            for (int i = 0; i < squereSize; i++)
+            for (int i = 0; i < squareSize; i++)
             {
-                for (int j = 0; j < squereSize; j++)
+                for (int j = 0; j < squareSize; j++)
                 {
                     getCanvasRectangle(i, j).Tag = false;
                 }
@@ -250,9 +250,9 @@ namespace crosshair_z.MVVM.View
             // Emptied first so cells erased since the last Set drop out of the committed pattern.
             canvasLayout.emptyCanvas();
 
-            for (int i = 0; i < squereSize; i++)
+            for (int i = 0; i < squareSize; i++)
             {
-                for (int j = 0; j < squereSize; j++)
+                for (int j = 0; j < squareSize; j++)
                 {
                     // Every cell's Tag is created as a bool, so this cast holds.
                     if ((bool)getCanvasRectangle(i, j).Tag)
@@ -298,9 +298,9 @@ namespace crosshair_z.MVVM.View
 
             SelectedColour.Background = new SolidColorBrush(((SolidColorBrush)((System.Windows.Controls.Frame)sender).Background).Color);
 
-            for (int i = 0; i < squereSize; i++)
+            for (int i = 0; i < squareSize; i++)
             {
-                for (int j = 0; j < squereSize; j++)
+                for (int j = 0; j < squareSize; j++)
                 {
                     // Background.Equals compares brush instances, not colours, and each pick makes
                     // a new brush. So only committed cells painted with the previous selection are

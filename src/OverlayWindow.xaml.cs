@@ -9,7 +9,7 @@ namespace crosshair_z
     /// </summary>
     public partial class OverlayWindow : Window
     {
-        static int squereSize = 20;
+        static int squareSize = 20;
         static double cellSize = 3;
 
         public OverlayWindow()
@@ -18,16 +18,16 @@ namespace crosshair_z
 
             // Row and column 0 stay empty and take no space, so table index [i, j] is the cell at
             // grid row i + 1, column j + 1, as in CustomizeView's DrawGrid.
-            for (int i = 0; i <= squereSize; i++)
+            for (int i = 0; i <= squareSize; i++)
             {
                 GridLength size = new GridLength(i == 0 ? 0 : cellSize);
                 DisplayGrid.RowDefinitions.Add(new RowDefinition { Height = size });
                 DisplayGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = size });
             }
 
-            for (int row = 1; row <= squereSize; row++)
+            for (int row = 1; row <= squareSize; row++)
             {
-                for (int col = 1; col <= squereSize; col++)
+                for (int col = 1; col <= squareSize; col++)
                 {
                     Frame cell = new Frame { Background = Brushes.Transparent };
                     Grid.SetRow(cell, row);
