@@ -41,7 +41,7 @@ namespace crosshair_z.MVVM.View
             // Only transparent cells are candidates. Brushes.Transparent is a shared static
             // instance, so comparing references matches cells still showing their default
             // background.
-            List<Frame> frames = Enumerable.Where(DrawGrid.Children.OfType<Frame>(), frame => frame.Background == Brushes.Transparent).OrderBy(frame => Grid.GetRow(frame)).ThenBy(frame => Grid.GetColumn(frame)).ToList();
+            List<Frame> frames = DrawGrid.Children.OfType<Frame>().Where(frame => frame.Background == Brushes.Transparent).OrderBy(frame => Grid.GetRow(frame)).ThenBy(frame => Grid.GetColumn(frame)).ToList();
             for (int i = 0; i < selectionTable.GetLength(0); i++)
             {
                 for (int j = 0; j < selectionTable.GetLength(1); j++)
@@ -111,7 +111,7 @@ namespace crosshair_z.MVVM.View
         {
             // Every overlay frame is taken without filtering, so unselected cells are also reset
             // to transparent. This wipes anything the previous design left behind.
-            List<Frame> overlayFrames = Enumerable.OfType<Frame>(MainWindow.overlay.DisplayGrid.Children).OrderBy(frame => Grid.GetRow(frame)).ThenBy(frame => Grid.GetColumn(frame)).ToList();
+            List<Frame> overlayFrames = MainWindow.overlay.DisplayGrid.Children.OfType<Frame>().OrderBy(frame => Grid.GetRow(frame)).ThenBy(frame => Grid.GetColumn(frame)).ToList();
             for (int i = 0; i < selectionTable.GetLength(0); i++)
             {
                 for (int j = 0; j < selectionTable.GetLength(1); j++)
@@ -157,7 +157,7 @@ namespace crosshair_z.MVVM.View
             // Only painted cells are searched, meaning frames that are neither transparent nor
             // LightGray. A cell with a table value of 1 is expected to show a brush other than
             // these.
-            List<Frame> frames = Enumerable.Where(DrawGrid.Children.OfType<Frame>(), frame => frame.Background != Brushes.Transparent && frame.Background != Brushes.LightGray).OrderBy(frame => Grid.GetRow(frame)).ThenBy(frame => Grid.GetColumn(frame)).ToList();
+            List<Frame> frames = DrawGrid.Children.OfType<Frame>().Where(frame => frame.Background != Brushes.Transparent && frame.Background != Brushes.LightGray).OrderBy(frame => Grid.GetRow(frame)).ThenBy(frame => Grid.GetColumn(frame)).ToList();
             for (int i = 0; i < selectionTable.GetLength(0); i++)
             {
                 for (int j = 0; j < selectionTable.GetLength(1); j++)
@@ -191,17 +191,17 @@ namespace crosshair_z.MVVM.View
             ColourChange(sender, (RoutedEventArgs)e);
             var frame = sender as Frame;
             // The static field is set so the chosen colour persists for views created later.
-            crosshair_z.MainWindow.color = frame.Background;
+            MainWindow.color = frame.Background;
             color = frame.Background;
             this.SelectedColour.Background = color;
         }
 
         private void ResetCanvas(object sender, RoutedEventArgs e)
         {
-            List<Frame> overlayFrames = Enumerable.OfType<Frame>(MainWindow.overlay.DisplayGrid.Children).OrderBy(frame => Grid.GetRow(frame)).ThenBy(frame => Grid.GetColumn(frame)).ToList();
+            List<Frame> overlayFrames = MainWindow.overlay.DisplayGrid.Children.OfType<Frame>().OrderBy(frame => Grid.GetRow(frame)).ThenBy(frame => Grid.GetColumn(frame)).ToList();
             // LightGray frames are excluded. Every other frame, including transparent ones, is a
             // drawing cell that can be overwritten from the overlay.
-            List<Frame> drawFrames = Enumerable.Where(DrawGrid.Children.OfType<Frame>(), frame => frame.Background != Brushes.LightGray).OrderBy(frame => Grid.GetRow(frame)).ThenBy(frame => Grid.GetColumn(frame)).ToList();
+            List<Frame> drawFrames = DrawGrid.Children.OfType<Frame>().Where(frame => frame.Background != Brushes.LightGray).OrderBy(frame => Grid.GetRow(frame)).ThenBy(frame => Grid.GetColumn(frame)).ToList();
             for (int i = 0; i < selectionTable.GetLength(0); i++) 
             {
                 for (int j = 0; j < selectionTable.GetLength(1); j++)
