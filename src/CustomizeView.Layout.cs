@@ -197,9 +197,9 @@ namespace crosshair_z.MVVM.View
             }
         }
 
-        private System.Windows.Controls.Frame getCanvasRectangle(int row, int col)
+        private System.Windows.Controls.Frame getCanvasRectangle(int col, int row)
         {
-            return colouringRectangles[row][col];
+            return colouringRectangles[col][row];
         }
 
         private void paintBackground()
