@@ -187,7 +187,8 @@ namespace crosshair_z.MVVM.View
 
         private void ColourChange(object sender, MouseButtonEventArgs e)
         {
-            // The ColourChange in CustomizeView.Layout.cs slides the SelectedColour indicator over the chosen swatch.
+            // The ColourChange in CustomizeView.Layout.cs slides the SelectedColour indicator over the
+            // chosen swatch.
             ColourChange(sender, (RoutedEventArgs)e);
             var frame = sender as Frame;
             // The static field is set so the chosen colour persists for views created later.
